@@ -4,6 +4,7 @@
  */
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -17,13 +18,14 @@ public static class Program
     public static int Main(string[] args)
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        var scenes = new Dictionary<string, Action> { ["arena"] = Arena.Build, ["dropdown"] = Samples.BuildDropdown, ["phone"] = Samples.BuildPhone };
         var scene = args.Length > 0 ? args[0] : "arena";
-        if (scene != "arena")
+        if (!scenes.TryGetValue(scene, out var build))
         {
-            Console.WriteLine("No scene named " + scene + "; the scene is arena");
+            Console.WriteLine("No scene named " + scene + "; the scenes are arena, dropdown and phone");
             return 1;
         }
-        Arena.Build();
+        build();
         for (var line = Console.ReadLine(); line != null; line = Console.ReadLine())
         {
             Console.Write(Run(line));
@@ -60,12 +62,20 @@ public static class Program
                     button.onClick.Invoke();
                     Loop.Collect();
                     return Screen();
+                case "select" when GameObject.Find(words[1])?.GetComponent<TMP_Dropdown>() is { } dropdown:
+                    dropdown.value = (int)Number(2);
+                    return "";
+                case "type" when Samples.Field != null:
+                    Samples.Type(name);
+                    return "";
                 case "frames":
                     Loop.Run((int)Number(1));
                     return Screen();
                 case "key":
                 case "button":
                     return "Nothing named " + name + "\n";
+                case "select":
+                    return "Nothing named " + words[1] + "\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
@@ -99,7 +109,7 @@ public static class Program
     {
         if (obj.GetComponent<TextMeshProUGUI>() is { } label)
         {
-            return " \"" + label.text.Replace("\n", "\\n") + "\"";
+            return " \"" + label.text.Replace("\n", "\\n") + "\"" + (label == Samples.Field ? " caret " + Samples.Caret : "");
         }
         if (obj.GetComponent<Slider>() is { } slider)
         {
