@@ -66,9 +66,6 @@ namespace UnityEngine
             return new Quaternion(v.x, v.y, v.z, MathF.Cos(half));
         }
 
-        /// <summary>The opposite rotation.</summary>
-        public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
-
         /// <summary>Turns the point by the rotation.</summary>
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
