@@ -46,8 +46,9 @@ public static class Program
                 case null:
                     return "";
                 case "move":
-                    Input.SetAxis("Horizontal", Number(1));
-                    Input.SetAxis("Vertical", Number(2));
+                    var (horizontal, vertical) = (Number(1), Number(2));
+                    Input.SetAxis("Horizontal", horizontal);
+                    Input.SetAxis("Vertical", vertical);
                     return "";
                 case "mouse":
                     Input.mousePosition = new Vector3(Number(1), Number(2), 0);

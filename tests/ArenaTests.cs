@@ -35,11 +35,12 @@ public class ArenaTests
     private static object Field(object target, string name)
     {
         var type = target.GetType();
-        while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+        FieldInfo field;
+        while ((field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)) == null)
         {
             type = type.BaseType;
         }
-        return type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        return field.GetValue(target);
     }
 
     /// <summary>An enemy from the scene's prefab that stays where it is put.</summary>

@@ -179,7 +179,8 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    var first = touching.Add((a, b)) && !_touching.Contains((a, b));
+                    touching.Add((a, b));
+                    var first = !_touching.Contains((a, b));
                     if (a.isTrigger || b.isTrigger)
                     {
                         var message = first ? "OnTriggerEnter2D" : "OnTriggerStay2D";
