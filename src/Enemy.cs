@@ -59,8 +59,7 @@ public class Enemy : MonoBehaviour
     {
         _isElite = true;
         transform.localScale *= 1.5f;
-        _healthScript.SetMaxHealth(_healthScript.GetMaxHealth() * 1.5f);
-        _healthScript.SetDieAction(EliteDeath);
+        _healthScript.Initialize(_healthScript.GetMaxHealth() * 1.5f, false, EliteDeath);
     }
     
 }

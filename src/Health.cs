@@ -42,7 +42,7 @@ public class Health : MonoBehaviour
     /// <param name="damage"> Amount of damage. </param>
     public void TakeDamage(float damage)
     {
-        if (!_isInvincible)
+        if (!_isInvincible && _currentHealth > 0)
         {
             _temporaryHealth -= damage;
             if (_temporaryHealth < 0)

@@ -34,7 +34,7 @@ public class Spawner : MonoBehaviour
         var newEnemy = Instantiate(enemy, new Vector3(x, y, 0), Quaternion.identity);
         if (_randomNumber == 0)
         {
-            _randomNumber = Random.Range(1, _maxSpawnCount);
+            _randomNumber = Random.Range(_spawnCount + 1, _maxSpawnCount);
         }
 
         if (_randomNumber == _spawnCount)
@@ -49,7 +49,7 @@ public class Spawner : MonoBehaviour
         _spawnCount++;
     }
 
-    public void Clear() => _spawnCount = 0;
+    public void Clear() => _spawnCount = _randomNumber = 0;
 
     public void SetEliteCount(int count) => _eliteCount = count;
 

@@ -30,7 +30,7 @@ public class WaveManager : MonoBehaviour
     {
         _inventoryUI = GetComponent<InventoryUI>();
         _spawner = GetComponent<Spawner>();
-        _spawner.SetMaxSpawnCount((int) Mathf.Floor(_spawnRate * _waveDuration));
+        _spawner.SetMaxSpawnCount((int) Mathf.Floor(_waveDuration / _spawnRate));
     }
 
     private void FixedUpdate()
@@ -65,7 +65,7 @@ public class WaveManager : MonoBehaviour
         _spawnRate = 1f / _currentWave;
         _inventoryUI.OpenInventory();
         _spawner.SetEliteCount(_currentWave);
-        _spawner.SetMaxSpawnCount((int) Mathf.Floor(_spawnRate * _waveDuration));
+        _spawner.SetMaxSpawnCount((int) Mathf.Floor(_waveDuration / _spawnRate));
         _spawner.Clear();
         foreach (var enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {

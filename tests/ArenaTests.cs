@@ -217,11 +217,27 @@ public class ArenaTests
     }
 
     [Fact]
+    public void AWaveWithSeveralElitesSpawnsThemAll()
+    {
+        var spawner = Object("UI").GetComponent<Spawner>();
+        spawner.SetEliteCount(2);
+        spawner.SetMaxSpawnCount(2);
+        for (int i = 0; i < 20; i++)
+        {
+            spawner.SpawnEnemy();
+        }
+        Assert.Equal(2, Loop.Objects.Count(o => o.name == "Enemy(Clone)" && o.transform.localScale.x == 1.5f));
+    }
+
+    [Fact]
     public void KillingAnEliteDropsAnArtifact()
     {
         var elite = StandingEnemy(3, 0);
         elite.GetComponent<Enemy>().SetElite();
         elite.GetComponent<Health>().TakeDamage(30);
+        Run("frames 1");
+        Assert.Equal(1, Count("Enemy(Clone)"));
+        elite.GetComponent<Health>().TakeDamage(15);
         Run("frames 1");
         Assert.Equal(0, Count("Enemy(Clone)"));
         Assert.Equal(3, Inventory.GetArtifacts().Count + (int)Field(Inventory.GetLeft(), "_level"));
@@ -236,7 +252,7 @@ public class ArenaTests
         }
         var elite = StandingEnemy(3, 0);
         elite.GetComponent<Enemy>().SetElite();
-        elite.GetComponent<Health>().TakeDamage(30);
+        elite.GetComponent<Health>().TakeDamage(45);
         Assert.Equal(6, Inventory.GetArtifacts().Count);
         Assert.Equal(7, Inventory.GetArtifacts().Values.Sum(a => (int)Field(a, "_level")));
     }
