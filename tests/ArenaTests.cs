@@ -3,6 +3,7 @@
  * then the branches they rest on.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -49,6 +50,19 @@ public class ArenaTests
         var enemy = UnityEngine.Object.Instantiate(Object("Enemy"), new Vector3(x, y, 0), Quaternion.identity);
         enemy.GetComponent<Move>().Initialize(0);
         return enemy;
+    }
+
+    /// <summary>Spawns twenty enemies from the arena's spawner, which picks elites among the first two, and returns them in order.</summary>
+    private static List<GameObject> SpawnTwenty(int eliteCount)
+    {
+        var spawner = Object("UI").GetComponent<Spawner>();
+        spawner.SetEliteCount(eliteCount);
+        spawner.SetMaxSpawnCount(2);
+        for (int i = 0; i < 20; i++)
+        {
+            spawner.SpawnEnemy();
+        }
+        return Loop.Objects.Where(o => o.name == "Enemy(Clone)").ToList();
     }
 
     /// <summary>Adds the artifact to the inventory and puts it in the next free slot.</summary>
@@ -203,13 +217,7 @@ public class ArenaTests
     [Fact]
     public void SpawnerPutsEnemiesOnTheBorderLinesAndMakesThePickedOneElite()
     {
-        var spawner = Object("UI").GetComponent<Spawner>();
-        spawner.SetMaxSpawnCount(2);
-        for (int i = 0; i < 20; i++)
-        {
-            spawner.SpawnEnemy();
-        }
-        var enemies = Loop.Objects.Where(o => o.name == "Enemy(Clone)").ToList();
+        var enemies = SpawnTwenty(1);
         Assert.All(enemies.Select(e => e.transform.position), p => Assert.True(
             MathF.Abs(MathF.Abs(p.y) - 5) < 1e-4f && MathF.Abs(p.x) <= 9 || MathF.Abs(MathF.Abs(p.x) - 9) < 1e-4f && MathF.Abs(p.y) <= 5));
         Assert.Equal(new[] { 1 }, Enumerable.Range(0, 20).Where(i => enemies[i].transform.localScale == new Vector3(1.5f, 1.5f, 1.5f)));
@@ -219,14 +227,7 @@ public class ArenaTests
     [Fact]
     public void AWaveWithSeveralElitesSpawnsThemAll()
     {
-        var spawner = Object("UI").GetComponent<Spawner>();
-        spawner.SetEliteCount(2);
-        spawner.SetMaxSpawnCount(2);
-        for (int i = 0; i < 20; i++)
-        {
-            spawner.SpawnEnemy();
-        }
-        Assert.Equal(2, Loop.Objects.Count(o => o.name == "Enemy(Clone)" && o.transform.localScale.x == 1.5f));
+        Assert.Equal(2, SpawnTwenty(2).Count(e => e.transform.localScale.x == 1.5f));
     }
 
     [Fact]

@@ -11,10 +11,11 @@ using Xunit;
 
 public class RuleTests
 {
+    public RuleTests() => Loop.Clear();
+
     [Fact]
     public void TemporaryHealthAbsorbsFirstAndDeathRunsAtZero()
     {
-        Loop.Clear();
         var deaths = 0;
         var health = new GameObject("Character").AddComponent<Health>();
         health.Initialize(30, false, () => deaths++);
@@ -30,7 +31,6 @@ public class RuleTests
     [Fact]
     public void InvincibleCharacterTakesNoDamage()
     {
-        Loop.Clear();
         var health = new GameObject("Character").AddComponent<Health>();
         health.Initialize(30, true, () => Assert.Fail("died"));
         health.TakeDamage(100);
@@ -40,7 +40,6 @@ public class RuleTests
     [Fact]
     public void DashMovesAlongItsDirectionLockedUntilItsDurationEnds()
     {
-        Loop.Clear();
         var move = new GameObject("Runner").AddComponent<Move>();
         move.SetDashDurationTime(0.1f);
         move.Dash(new Vector2(3, 0), 10);
@@ -56,7 +55,6 @@ public class RuleTests
     [Fact]
     public void ArtifactIsReadyAgainOnlyAfterItsCooldown()
     {
-        Loop.Clear();
         var health = new GameObject("Player").AddComponent<Health>();
         var shield = new GameObject("Shield").AddComponent<ShieldArtifact>()
             .Set("_cooldownTime", 0.1f).Set("_temporaryHealth", 5f).Set("_shieldDuration", 1f);
